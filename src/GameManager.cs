@@ -191,4 +191,16 @@ public class GameManager : MonoBehaviour {
     public static void SetCarIndex(int index) { selectedCarIndex = index; }
     public static int GetCarIndex() { return selectedCarIndex; }
 
+    // Values of State, as in the table at the top.
+    public static class GameState {
+        public const int StartMenu = 0;
+        public const int Customization = 1;
+        public const int TopMenu = 3;
+        public const int Countdown = 4;
+        public const int Pause = 5;
+        public const int PopUp = 6;
+        public const int LevelMenu = 7;
+        public const int Finish = 8;
+    }
+
 }

@@ -1,0 +1,22 @@
+// The start: plays the game from typed commands, one a line, and prints what the screen shows.
+// PLAYERPREFS_FILE, when set, names the file that keeps PlayerPrefs (else the default one).
+using System;
+
+public static class Program {
+    public static void Main() {
+        Session session = Session.Start(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE"));
+        Print(session.StartLines);
+        string line;
+        while ((line = Console.ReadLine()) != null) {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+                continue;
+            Print(session.Do(line));
+        }
+    }
+
+    static void Print(System.Collections.Generic.List<string> lines) {
+        foreach (string line in lines)
+            Console.WriteLine(line);
+    }
+}
