@@ -11,7 +11,10 @@ public static class Program {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#"))
                 continue;
-            Print(session.Do(line));
+            System.Collections.Generic.List<string> lines = session.Do(line);
+            Print(lines);
+            if (lines.Contains("app: quit"))
+                return;
         }
     }
 

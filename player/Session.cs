@@ -37,17 +37,17 @@ public class Session {
         string arg = parts.Length > 1 ? parts[1].Trim() : "";
         return Run(() => {
             switch (verb) {
-                case "click": if (Click(arg)) Engine.Step(); break;
-                case "press": if (Pointer(arg, true)) Engine.Step(); break;
-                case "release": if (Pointer(arg, false)) Engine.Step(); break;
-                case "axis": if (Axis(arg)) Engine.Step(); break;
+                case "click": if (Click(arg)) Step(); break;
+                case "press": if (Pointer(arg, true)) Step(); break;
+                case "release": if (Pointer(arg, false)) Step(); break;
+                case "axis": if (Axis(arg)) Step(); break;
                 case "key":
                     if (arg != "escape") {
                         lines.Add("unknown command");
                         return;
                     }
                     Engine.PressKey(KeyCode.Escape);
-                    Engine.Step();
+                    Step();
                     break;
                 case "wait":
                     float seconds;
@@ -60,6 +60,30 @@ public class Session {
                 default: lines.Add("unknown command"); break;
             }
         });
+    }
+
+    // One frame, and one more when it loaded a level, so that the new scene's first frame shows.
+    static void Step() {
+        int loads = Engine.Loads;
+        Engine.Step();
+        if (Engine.Loads != loads)
+            Engine.Step();
+    }
+
+    // "PATH#N" picks the N-th of the active siblings that PATH matches, such as the garage's item
+    // buttons, which are all named "...(Clone)".
+    static GameObject Find(string path) {
+        int hash = path.LastIndexOf('#');
+        int n;
+        if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n))
+            return GameObject.Find(path);
+        GameObject first = GameObject.Find(path.Substring(0, hash));
+        if (first == null)
+            return null;
+        foreach (Transform sibling in first.transform.parent)
+            if (sibling.name == first.name && sibling.gameObject.activeInHierarchy && --n == 0)
+                return sibling.gameObject;
+        return null;
     }
 
     // Runs an action, then returns the stand-ins' lines printed meanwhile, the player's own lines
@@ -82,7 +106,7 @@ public class Session {
 
     // Each input returns whether it was done, so that a frame runs after it.
     bool Click(string path) {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         if (go == null) {
             lines.Add("no such object: " + path);
             return false;
@@ -101,7 +125,7 @@ public class Session {
     }
 
     bool Pointer(string path, bool down) {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         if (go == null) {
             lines.Add("no such object: " + path);
             return false;

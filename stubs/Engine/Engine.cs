@@ -12,6 +12,7 @@ namespace StubEngine
         public static readonly List<Action> OnReset = new List<Action>();
         public static Action<string> Output;
         public static List<string> Printed = new List<string>();
+        public static int Loads;
 
         internal static readonly List<GameObject> roots = new List<GameObject>(), all = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>(), starts = new List<MonoBehaviour>();
@@ -118,6 +119,7 @@ namespace StubEngine
         static void Load(int index)
         {
             foreach (GameObject g in roots.ToArray()) if (!g.keep) g.DestroyNow();
+            Loads++;
             levelIndex = index;
             levelName = scenes[index].Key;
             building = true;
