@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using StubEngine;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -19,6 +20,12 @@ public class Session {
 
     public static Session Start(string prefsFile) {
         UI.Screens.Clear();
+        // A start is a new process: the game's static values and instances go back to their defaults.
+        foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!field.IsLiteral && !field.IsInitOnly && (field.FieldType.IsValueType || field.FieldType == typeof(string)
+                        || typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType)))
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
         Engine.Reset(prefsFile);
         Engine.RegisterScene("MainMenu", MainMenuScene.Build);
         Engine.RegisterScene("Level01", LevelScene.BuildLevel01);

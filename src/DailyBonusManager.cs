@@ -119,7 +119,7 @@ public class DailyBonusManager : MonoBehaviour {
         timeLeft -= Time.deltaTime;
         hours = Mathf.Floor(timeLeft / 3600.0f);
         minutes = Mathf.Floor((timeLeft % 3600.0f) / 60.0f);
-        seconds = timeLeft % 60.0f;
+        seconds = Mathf.Floor(timeLeft % 60.0f);
         // Once timeLeft drops below zero, Floor turns hours and minutes into -1 and % keeps the
         // sign of seconds, so all three turn negative together.
         if (hours < 0.0f && minutes < 0.0f && seconds < 0.0f) {

@@ -1,4 +1,4 @@
-// Stand-in for the vehicle physics package's CarControl: a plain planar model (team contract, "Vehicle physics stand-in") moving the car's Rigidbody.
+// Stand-in for the vehicle physics package's CarControl: a plain planar model moving the car's Rigidbody, where less sideways grip lets it slide.
 using System;
 using UnityEngine;
 
