@@ -41,8 +41,7 @@ namespace StubEngine
             time = real = fixedTime = dt = 0;
             timeScale = 1;
             PlayerPrefs.Open(prefsFile);
-            QualitySettings.level = 0;
-            UnityEngine.Random.seed = 0;
+            UnityEngine.Random.rng = new System.Random(0);
             foreach (Action a in OnReset) a();
         }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Facebook
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isUnityShown);
@@ -16,7 +16,7 @@ public class FBResult
 {
     public string Text { get; private set; }
     public string Error { get; private set; }
-    public Texture2D Texture { get; private set; }
+    public Texture2D Texture { get; }
 
     public FBResult(string text, string error = null)
     {

@@ -1,38 +1,29 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api): an interstitial loads at once; Show prints it and closes it.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
-        public readonly List<string> TestDevices;
-
-        AdRequest(List<string> testDevices) { TestDevices = testDevices; }
-
         public class Builder
         {
-            readonly List<string> testDevices = new List<string>();
-
             public Builder AddTestDevice(string deviceId)
             {
-                testDevices.Add(deviceId);
                 return this;
             }
 
-            public AdRequest Build() { return new AdRequest(new List<string>(testDevices)); }
+            public AdRequest Build() { return new AdRequest(); }
         }
     }
 
     public class InterstitialAd
     {
-        public readonly string AdUnitId;
         bool loaded;
 
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<EventArgs> AdClosed;
 
-        public InterstitialAd(string adUnitId) { AdUnitId = adUnitId; }
+        public InterstitialAd(string adUnitId) { }
 
         public void LoadAd(AdRequest request)
         {

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
     [Serializable]
-    public struct ObscuredInt : IFormattable, IEquatable<ObscuredInt>
+    public struct ObscuredInt : IFormattable
     {
         int value;
 
@@ -15,15 +15,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
         public static implicit operator int(ObscuredInt obscured) { return obscured.value; }
 
-        public bool Equals(ObscuredInt other) { return value == other.value; }
-        public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
-        public override int GetHashCode() { return value.GetHashCode(); }
-        public override string ToString() { return value.ToString(); }
         public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
     }
 
     [Serializable]
-    public struct ObscuredFloat : IFormattable, IEquatable<ObscuredFloat>
+    public struct ObscuredFloat : IFormattable
     {
         float value;
 
@@ -32,10 +28,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
         public static implicit operator float(ObscuredFloat obscured) { return obscured.value; }
 
-        public bool Equals(ObscuredFloat other) { return value.Equals(other.value); }
-        public override bool Equals(object obj) { return obj is ObscuredFloat && Equals((ObscuredFloat)obj); }
-        public override int GetHashCode() { return value.GetHashCode(); }
-        public override string ToString() { return value.ToString(); }
         public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
     }
 
@@ -55,6 +47,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         }
 
         public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-        public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
     }
 }

@@ -11,8 +11,6 @@ namespace GooglePlayGames
         static readonly PlayGamesPlatform instance = new PlayGamesPlatform();
         readonly ILocalUser user = new PlayGamesLocalUser();
 
-        public static PlayGamesPlatform Instance { get { return instance; } }
-
         public static PlayGamesPlatform Activate()
         {
             Social.Active = instance;

@@ -17,8 +17,7 @@ namespace UnityEngine
         public int layer { get; set; }
         public Transform transform { get; internal set; }
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             tag = "Untagged";
@@ -28,7 +27,6 @@ namespace UnityEngine
             sleeping = Engine.building;
             Engine.all.Add(this);
             Engine.roots.Add(this);
-            foreach (Type t in components) AddComponent(t);
         }
 
         public bool activeSelf { get { return self; } }
@@ -63,11 +61,8 @@ namespace UnityEngine
             foreach (Transform t in transform.children.ToArray()) t.go.Refresh();
         }
 
-        public bool CompareTag(string t) { return tag == t; }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
 
         public T GetComponent<T>()
         {
@@ -121,8 +116,7 @@ namespace UnityEngine
                 return transform;
             }
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = (Component)Create(type);
             c.go = this;
             comps.Add(c);
@@ -189,13 +183,6 @@ namespace UnityEngine
         {
             foreach (GameObject g in Engine.Walk(true)) if (g.tag == tag) return g;
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> l = new List<GameObject>();
-            foreach (GameObject g in Engine.Walk(true)) if (g.tag == tag) l.Add(g);
-            return l.ToArray();
         }
     }
 }

@@ -12,15 +12,11 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Engine.inFixed ? 0.02f : (float)Engine.dt; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float unscaledDeltaTime { get { return Engine.frame > 0 ? 0.02f : 0; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
-        public static float time { get { return (float)(Engine.inFixed ? Engine.fixedTime : Engine.time); } }
-        public static float fixedTime { get { return (float)Engine.fixedTime; } }
         public static float realtimeSinceStartup { get { return (float)Engine.real; } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -31,8 +27,6 @@ namespace UnityEngine
     {
         public static string loadedLevelName { get { return Engine.levelName; } }
         public static int loadedLevel { get { return Engine.levelIndex; } }
-        public static int levelCount { get { return Engine.scenes.Count; } }
-        public static bool isLoadingLevel { get { return Engine.pendingLevel >= 0; } }
         public static void LoadLevel(int index)
         {
             if (index < 0 || index >= Engine.scenes.Count) Debug.Log("Level '" + index + "' couldn't be loaded because it has not been added to the build settings.");
@@ -84,8 +78,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) { object v; return D.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { object v; return D.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return D.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
-        public static void DeleteAll() { D.Clear(); Save(); }
         public static void Save()
         {
             List<string> lines = new List<string>();
@@ -112,35 +104,20 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Print("log: " + (message == null ? "Null" : message.ToString())); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
-        public static void LogException(Exception e) { Log(e.Message); }
     }
 
     public static class QualitySettings
     {
-        internal static int level;
-        public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
-        public static int GetQualityLevel() { return level; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
         {
-            level = Mathf.Clamp(index, 0, names.Length - 1);
             Engine.Print("quality: " + index);
         }
     }
 
-    public sealed class AudioClip : Object
-    {
-        public float length;
-    }
-
     public class AudioSource : Behaviour
     {
-        public float volume = 1, pitch = 1;
-        public bool loop, playOnAwake = true;
-        public AudioClip clip;
+        public float volume = 1;
         bool muted, playing;
-        public bool isPlaying { get { return playing; } }
         public bool mute
         {
             get { return muted; }
@@ -159,36 +136,26 @@ namespace UnityEngine
             playing = false;
             Engine.Print("sound stopped: " + gameObject.name);
         }
-        public void Pause() { playing = false; }
     }
 
     public sealed class CanvasGroup : Component
     {
         public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
     }
 
     public struct LayerMask
     {
         public int value;
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, Quaternion.identity); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, Quaternion.identity); }
         public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }
@@ -38,16 +37,6 @@ namespace UnityEngine
             GameObject g = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
             if (g) g.keep = true;
         }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (GameObject g in Engine.Walk(true))
-            {
-                if (type.IsInstanceOfType(g)) return g;
-                foreach (Component c in g.comps) if (type.IsInstanceOfType(c)) return c;
-            }
-            return null;
-        }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         internal virtual void DestroyNow() { destroyed = true; }
         internal Object Copy() { Object o = (Object)MemberwiseClone(); o.id = 0; o.destroyed = false; return o; }
@@ -59,17 +48,10 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public override string name { get { return go.name; } }
         public Rigidbody rigidbody { get { return go.rigidbody; } }
         public Renderer renderer { get { return go.renderer; } }
-        public Camera camera { get { return go.camera; } }
-        public Collider collider { get { return go.collider; } }
-        public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
@@ -147,25 +129,20 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
         public void StopCoroutine(string methodName) { Stop(c => c.name == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Stop(c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
         public void StopAllCoroutines() { Stop(c => true); }
         void Stop(Predicate<Coroutine> match)
         {
             foreach (Coroutine c in Engine.coroutines) if (ReferenceEquals(c.owner, this) && match(c)) c.done = true;
         }
-        public static void print(object message) { Debug.Log(message); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;

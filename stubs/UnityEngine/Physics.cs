@@ -8,20 +8,13 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true;
-        public float mass = 1, drag, angularDrag = 0.05f;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { position = p; }
-        public void MoveRotation(Quaternion q) { rotation = q; }
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
+        public bool isKinematic;
     }
 
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class BoxCollider : Collider
@@ -37,18 +30,6 @@ namespace UnityEngine
             axes[0] = r * Vector3.right; axes[1] = r * Vector3.up; axes[2] = r * Vector3.forward;
             Vector3 s = Vector3.Scale(size, t.lossyScale) * 0.5f;
             half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-        }
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 c, h;
-                Vector3[] a = new Vector3[3];
-                Box(out c, a, out h);
-                Vector3 e = new Vector3();
-                for (int j = 0; j < 3; j++) e[j] = Math.Abs(a[0][j]) * h.x + Math.Abs(a[1][j]) * h.y + Math.Abs(a[2][j]) * h.z;
-                return new Bounds(c, e * 2);
-            }
         }
     }
 

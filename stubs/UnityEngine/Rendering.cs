@@ -7,13 +7,11 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         Material[] mats = new Material[0];
         bool own;
 
         internal override void OnCloned() { own = false; }
         public Material[] sharedMaterials { get { return mats; } set { mats = value ?? new Material[0]; own = false; } }
-        public Material sharedMaterial { get { return mats.Length > 0 ? mats[0] : null; } set { SetFirst(value); own = false; } }
         // The first access makes this renderer's own copies, named "<name> (Instance)".
         public Material[] materials
         {
@@ -26,7 +24,6 @@ namespace UnityEngine
                 }
                 return mats;
             }
-            set { mats = value ?? new Material[0]; own = true; }
         }
         public Material material
         {
@@ -47,7 +44,7 @@ namespace UnityEngine
         Mesh shared;
         bool own;
         internal override void OnCloned() { own = false; }
-        public Mesh sharedMesh { get { return shared; } set { shared = value; own = false; } }
+        public Mesh sharedMesh { get { return shared; } }
         // Like Unity, the first access copies the shared mesh for this filter alone.
         public Mesh mesh
         {
@@ -68,31 +65,11 @@ namespace UnityEngine
         Vector2[] uvs = new Vector2[0];
         int[] tris = new int[0];
         public Mesh() { name = ""; }
-        public Bounds bounds { get; set; }
         public int vertexCount { get { return verts.Length; } }
         public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
         public Vector3[] normals { get { return (Vector3[])norms.Clone(); } set { norms = (Vector3[])value.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
         public int[] triangles { get { return (int[])tris.Clone(); } set { tris = (int[])value.Clone(); } }
-        public void Clear() { verts = new Vector3[0]; norms = new Vector3[0]; uvs = new Vector2[0]; tris = new int[0]; }
-        public void RecalculateNormals()
-        {
-            Vector3[] n = new Vector3[verts.Length];
-            for (int i = 0; i + 2 < tris.Length; i += 3)
-            {
-                Vector3 f = Vector3.Cross(verts[tris[i + 1]] - verts[tris[i]], verts[tris[i + 2]] - verts[tris[i]]);
-                n[tris[i]] += f; n[tris[i + 1]] += f; n[tris[i + 2]] += f;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            norms = n;
-        }
-        public void RecalculateBounds()
-        {
-            if (verts.Length == 0) { bounds = new Bounds(); return; }
-            Bounds b = new Bounds(verts[0], Vector3.zero);
-            foreach (Vector3 v in verts) b.Encapsulate(v);
-            bounds = b;
-        }
     }
 
     public sealed class Shader : Object
@@ -113,7 +90,6 @@ namespace UnityEngine
             floats = new Dictionary<string, float>(source.floats);
         }
         public void SetFloat(string property, float value) { floats[property] = value; }
-        public float GetFloat(string property) { float v; floats.TryGetValue(property, out v); return v; }
         internal override Object CloneAsset() { return new Material(this) { name = name + "(Clone)" }; }
     }
 
@@ -132,18 +108,14 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { name = "", texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+            return new Sprite { name = "", texture = texture, rect = rect };
         }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60, depth;
         // The first enabled Camera on an active object tagged "MainCamera".
         public static Camera main
         {
