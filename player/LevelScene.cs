@@ -43,8 +43,9 @@ public static class LevelScene {
         main.AddComponent<CarMain>();
         main.transform.position = start;
         main.transform.rotation = Quaternion.Euler(0f, yaw, 0f);
-        Cars.Build(main.transform, 0);
-        Cars.Build(main.transform, 1);
+        // CarMain turns on the chosen car at start.
+        Cars.Build(main.transform, 0).SetActive(false);
+        Cars.Build(main.transform, 1).SetActive(false);
 
         GameObject list = new GameObject("CheckPointList");
         LapEngine lapEngine = list.AddComponent<LapEngine>();

@@ -37,7 +37,10 @@ public class LevelMenuTests {
         Assert.Contains("scene: Level02", l);
         Assert.True(Shown("MAIN/Vehicle1") && !Shown("MAIN/Vehicle0"));
         Assert.True(SaveManager.GetLastPlayedLevel() == 1 && SaveManager.GetLastPlayedCar() == 1);
-        l = p.Do("click InGameCanvas/PauseButton", "click PauseMenu/MainMenuButton", "wait 0.5", "click VehicleMenu/ChooseButton");
+        // The race's scripts found the chosen car: pausing mutes its sounds.
+        p.Do("wait 0.1", "click InGameCanvas/PauseButton");
+        Assert.True(GameObject.Find("Vehicle1/VehicleAudioList/EngineSound").GetComponent<AudioSource>().mute);
+        l = p.Do("click PauseMenu/MainMenuButton", "wait 0.5", "click VehicleMenu/ChooseButton");
         Assert.Equal("HARBOUR RUN GO!", Texts(l, "LevelNameText", "LevelMenu/ChooseButton/Text"));
     }
 
