@@ -34,7 +34,8 @@ public static class LevelScene {
 
         GameObject finishCamera = new GameObject("FinishCamera");
         finishCamera.AddComponent<Camera>();
-        finishCamera.AddComponent<FinishCamera>();
+        // Off until LapEngine turns it on at the first crossing, when the chosen car is on.
+        finishCamera.AddComponent<FinishCamera>().enabled = false;
         finishCamera.transform.position = OnTrack(start, yaw, gates[notLoop ? gates.Length - 1 : 0]) + new Vector3(0f, 6f, 0f);
 
         new GameObject("Skidmarks").AddComponent<Skidmarks>();

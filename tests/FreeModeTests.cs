@@ -16,6 +16,7 @@ public class FreeModeTests {
         Assert.Equal(100f, GameObject.Find("InGameCanvas/IndicatorGroup").GetComponent<RectTransform>().sizeDelta.y);
         Assert.Null(Play.Text(l, "LapText") ?? Play.Text(l, "TimerText"));
         Assert.DoesNotContain("sound: CheckpointPass", l);
+        Assert.DoesNotContain(l, line => line.StartsWith("log: ") && line.Contains("Exception: "));
         Assert.NotNull(Play.Text(l, "SpeedIndicator"));
         p.Do("axis Vertical 0", "click ResetButton");
         Assert.True(Vector3.Distance(new Vector3(145f, 22f, -120f), GameObject.Find("Vehicle0").transform.position) < 0.5f);

@@ -183,7 +183,7 @@ namespace StubEngine
             catch (Exception e) { Log(e); }
         }
 
-        internal static void Log(Exception e) { Print("log: " + e.Message); }
+        internal static void Log(Exception e) { Print("log: " + e.GetType().Name + ": " + e.Message); }
 
         internal static MethodInfo Message(Type type, string name, int args)
         {
