@@ -116,7 +116,7 @@ public class DriftCalculation : MonoBehaviour
 					
 					//render the text
 					driftMultText.text = "x" + driftMult;
-					driftMultText.fontSize = Mathf.RoundToInt(Mathf.Lerp(driftMultText.fontSize, originalDriftTextMultFontSize, Time.deltaTime * 10));
+					driftMultText.fontSize = Mathf.CeilToInt(Mathf.Lerp(driftMultText.fontSize, originalDriftTextMultFontSize, Time.deltaTime * 10));
 					
 					//if multiplier text hits the limit, change color
 					if(driftMult == driftMultLimit)

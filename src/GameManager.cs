@@ -57,7 +57,8 @@ public class GameManager : MonoBehaviour {
         if (Application.loadedLevelName != "MainMenu" && Application.loadedLevelName != "GarnorexLogo") {
             SetVehicleControlSetting(SaveManager.GetVehicleControlSetting());
             //Find the main in the stage (it can be null if designer added no car in the stage)
-            CarMain cm = GameObject.Find("MAIN").GetComponent<CarMain>();
+            GameObject main = GameObject.Find("MAIN");
+            CarMain cm = main != null ? main.GetComponent<CarMain>() : null;
             if (cm != null) 
                 cm.startupCar = selectedCarIndex;
             

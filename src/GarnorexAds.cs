@@ -48,6 +48,9 @@ public class GarnorexAds : MonoBehaviour
 	{
 		if(!isInterstitialLoaded)
 		{
+			// An ad still loading from an earlier request is destroyed before the next one.
+			if(interstitialView != null)
+				interstitialView.Destroy();
 			interstitialView = new InterstitialAd(interstitialID);
 			interstitialView.AdLoaded += HandleAdLoaded;
 			interstitialView.AdClosed += HandleAdClosed;

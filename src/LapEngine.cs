@@ -276,7 +276,7 @@ public class LapEngine : MonoBehaviour
         inGameMenuManager.FinalFinishTime.text = lapTimer.GetTimer();
 
         //Set The Highest Score In Game Over Scene
-        inGameMenuManager.HighestScoreText.text = string.Format("{0:0,0}", oldHighestScore);
+        inGameMenuManager.HighestScoreText.text = string.Format("{0:#,0}", oldHighestScore);
 
         inGameMenuManager.NewTextPanel.SetActive(false);
         inGameMenuManager.GoToGameOverMenu();
@@ -342,7 +342,7 @@ public class LapEngine : MonoBehaviour
 
             GooglePlayServices.Instance.PushScoreToLeaderBoard(Application.loadedLevelName.ToString(), score);
 
-            inGameMenuManager.HighestScoreText.text = string.Format("{0:0,0}", score);
+            inGameMenuManager.HighestScoreText.text = string.Format("{0:#,0}", score);
             inGameMenuManager.NewTextPanel.SetActive(true);
             SaveManager.SetLevelScore(Application.loadedLevelName);
 
@@ -396,7 +396,7 @@ public class LapEngine : MonoBehaviour
     {
 
         inGameMenuManager.WrongWayImage.gameObject.GetComponentInChildren<Text>().color = Color.white;
-        inGameMenuManager.WrongWayImage.color = Color.red;
+        inGameMenuManager.WrongWayImage.color = redZeroOp;
 
         // Each frame lerps from the current alpha toward finalValue by a growing fraction, so the
         // approach speeds up near the end.

@@ -119,7 +119,7 @@ public class LevelManager : MonoBehaviour {
         //Set Level Highest Score Text
 
         level.LevelHighestScore = SaveManager.GetLevelScore(level.transform.name);
-        levelHighestScoreText.text = string.Format("{0:0,0}", level.LevelHighestScore);
+        levelHighestScoreText.text = string.Format("{0:#,0}", level.LevelHighestScore);
 
         GameManager.SetLevelName(level.levelName);
 

@@ -164,9 +164,11 @@ public class VehicleFeature : MonoBehaviour {
                     for (int i = 0; i < vehicleWheelOptionList[tempIndex].transform.childCount; i++)
                     {
                         // The option's child is cloned only to copy its mesh and then destroyed;
-                        // the copied mesh is instantiated so the wheel gets its own mesh.
+                        // the copied mesh is instantiated so the wheel gets its own mesh, and the
+                        // wheel's old mesh is destroyed.
                         Transform tempVehicleWheelOption = Instantiate(vehicleWheelOptionList[tempIndex].transform.GetChild(i).transform);
-                        vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh = Instantiate(tempVehicleWheelOption.GetComponent<MeshFilter>().mesh);
+                        Destroy(vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh);
+                        vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh = Instantiate(tempVehicleWheelOption.GetComponent<MeshFilter>().sharedMesh);
                         Destroy(tempVehicleWheelOption.gameObject);
                     }
 

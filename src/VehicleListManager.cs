@@ -86,11 +86,11 @@ public class VehicleListManager : MonoBehaviour {
             accelerationImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.accelerationValue / 100f, timeTemp / time);
             driftImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.driftValue / 100f, timeTemp / time);
 
-            // G2 keeps two significant digits while animating, so an intermediate 57.3 shows as
-            // "57"; the exact integer is written after the loop.
-            topSpeedPercentageText.text = string.Format("% {0:G2}", Mathf.Lerp(0, vehicleCustom.speedValue, timeTemp / time));
-            accelerationPercentageText.text = string.Format("% {0:G2}", Mathf.Lerp(0, vehicleCustom.accelerationValue, timeTemp / time));
-            driftPercentageText.text = string.Format("% {0:G2}", Mathf.Lerp(0, vehicleCustom.driftValue, timeTemp / time));
+            // Whole percentages while animating, so an intermediate 57.3 shows as "57"; the exact
+            // integer is written after the loop.
+            topSpeedPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.speedValue, timeTemp / time));
+            accelerationPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.accelerationValue, timeTemp / time));
+            driftPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.driftValue, timeTemp / time));
 
             timeTemp += Time.deltaTime;
             yield return null;

@@ -68,7 +68,7 @@ public class VehicleProblemSolver : MonoBehaviour {
         }
         else
         { 
-            transform.rotation = new Quaternion(0, 0, 0, 0);
+            transform.rotation = Quaternion.identity;
             transform.position = new Vector3(145,22,-120);
             
         }

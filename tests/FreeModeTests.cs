@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using StubEngine;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,18 @@ public class FreeModeTests {
         Assert.NotNull(Play.Text(l, "SpeedIndicator"));
         p.Do("axis Vertical 0", "click ResetButton");
         Assert.True(Vector3.Distance(new Vector3(145f, 22f, -120f), GameObject.Find("Vehicle0").transform.position) < 0.5f);
+    }
+
+    // The designer may leave a level without a car (no MAIN): the level is still set up.
+    [Fact]
+    public void ALevelWithoutMainStillTurnsTheCheckpointsOff() {
+        Play p = new Play();
+        Engine.RegisterScene("NoCarLevel", () => { LevelScene.BuildLevel01(); Object.DestroyImmediate(GameObject.Find("MAIN")); });
+        p.Do(RaceTests.ToLevelMenu);
+        p.Do("click FreeModeToggle");
+        Application.LoadLevel("NoCarLevel");
+        p.Do("wait 0.1");
+        Assert.Null(GameObject.Find("CheckPointList"));
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public class LevelMenuTests {
         SaveManager.LevelHighestScore = 1234f;
         SaveManager.SetLevelScore("Level02");
         List<string> l = p.Do("click VehicleMenu/NextButton", Open[0], Open[1], Open[2]);
-        Assert.Equal("CITY CIRCUIT 00", Texts(l, "LevelNameText", "LevelHighestScoreText"));
+        Assert.Equal("CITY CIRCUIT 0", Texts(l, "LevelNameText", "LevelHighestScoreText"));
         l = p.Do("click LevelMenu/NextButton", "click LevelMenu/ChooseButton", "click NotEnoughCoinsPopUp/OkButton");
         Assert.Equal("HARBOUR RUN 1,234 5,000", Texts(l, "LevelNameText", "LevelHighestScoreText", "CoinsToUnlockText"));
         Assert.Equal("Not enough coins: 5,000 needed, you have 4,999", Play.Text(l, "NotEnoughCoinsPopUp/Message"));
