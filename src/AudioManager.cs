@@ -96,11 +96,11 @@ public class AudioManager : MonoBehaviour {
         playSoundFx(checkpointPass);
     }
 
-    void playSoundFx(AudioSource audioSourceParam) {
+    void playSoundFx(AudioSource audioSource) {
         // A missing source is skipped. A saved setting of 0 mutes all effects and any other value
         // plays them.
-        if (audioSourceParam && SaveManager.GetAudioEffectSetting() != 0) {
-            audioSourceParam.Play();
+        if (audioSource && SaveManager.GetAudioEffectSetting() != 0) {
+            audioSource.Play();
         }
     }
 

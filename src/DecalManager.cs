@@ -26,21 +26,21 @@ public class DecalManager : MonoBehaviour {
     }
 
     public void RecreateDecal(Sprite sprite, Sprite spriteReverse, int decalType) {
-        int tmpValue1;
-        int tmpValue2;
+        int firstDecal;
+        int endDecal;
 
         //Determines which decal to activate pair or single
         if (decalType == 0) {  //activate single decal
-            tmpValue1 = 0;
-            tmpValue2 = 1;
+            firstDecal = 0;
+            endDecal = 1;
         }else {  //Activate the pair
-            tmpValue1 = 1;
-            tmpValue2 = decals.Length;
+            firstDecal = 1;
+            endDecal = decals.Length;
         }
 
         if (sprite != null) {
          
-            for (int i = tmpValue1; i <tmpValue2; i++) {
+            for (int i = firstDecal; i <endDecal; i++) {
                 Decal decal = decals[i];
                 decal.gameObject.SetActive(true);
                 decal.material = material;
@@ -63,16 +63,16 @@ public class DecalManager : MonoBehaviour {
                     }
                 }
 
-                Vector3 tmpScale = decal.transform.localScale;
+                Vector3 scale = decal.transform.localScale;
                 if (decal.sprite != null) {
                     // Height is fixed at 0.65 and width follows the sprite's aspect ratio. A 200 x
                     // 100 rect gives a scale of 1.3 x 0.65.
                     float aspectRatio = decal.sprite.rect.width / decal.sprite.rect.height;
                     float height = 0.65f;
 
-                    tmpScale.y = height;
-                    tmpScale.x = aspectRatio * height;
-                    decal.transform.localScale = tmpScale;
+                    scale.y = height;
+                    scale.x = aspectRatio * height;
+                    decal.transform.localScale = scale;
                 }
                 decal.oldScale = decal.transform.localScale;
                 // The angle and push limits are clamped before building so the builder always gets
@@ -82,7 +82,7 @@ public class DecalManager : MonoBehaviour {
                 BuildDecal(decal);
             }
         } else {
-            for (int i = tmpValue1; i < tmpValue2; i++) {
+            for (int i = firstDecal; i < endDecal; i++) {
                 decals[i].gameObject.SetActive(false);
             }
         }

@@ -58,9 +58,9 @@ public class GameManager : MonoBehaviour {
             SetVehicleControlSetting(SaveManager.GetVehicleControlSetting());
             //Find the main in the stage (it can be null if designer added no car in the stage)
             GameObject main = GameObject.Find("MAIN");
-            CarMain cm = main != null ? main.GetComponent<CarMain>() : null;
-            if (cm != null) 
-                cm.startupCar = selectedCarIndex;
+            CarMain carMain = main != null ? main.GetComponent<CarMain>() : null;
+            if (carMain != null) 
+                carMain.startupCar = selectedCarIndex;
             
 
             skidmarkObject = GameObject.Find("Skidmarks");
@@ -69,10 +69,10 @@ public class GameManager : MonoBehaviour {
             // When PlayMode is false, checkpoints, traffic lights and lap and timer indicators are
             // turned off.
             if (GameManager.Instance.PlayMode == false) {
-                GameObject cpList = GameObject.Find("CheckPointList");
+                GameObject checkPointList = GameObject.Find("CheckPointList");
                 InGameMenuManager inGameMenuManager = GameObject.Find("InGameCanvasGroup").GetComponent<InGameMenuManager>();
-                if (cpList != null)
-                    cpList.SetActive(false);
+                if (checkPointList != null)
+                    checkPointList.SetActive(false);
                 inGameMenuManager.DeactivateTrafficLights();
                 inGameMenuManager.DisableTimerLapIndicators();
             }
@@ -81,8 +81,8 @@ public class GameManager : MonoBehaviour {
             // menus use no on-screen controls.
             GameManager.Instance.PlayMode = true;
 
-            foreach (Transform tmp in instance.transform) {
-                Destroy(tmp.gameObject);
+            foreach (Transform child in instance.transform) {
+                Destroy(child.gameObject);
             }
         }
     }
@@ -152,25 +152,25 @@ public class GameManager : MonoBehaviour {
         GameManager.Instance.handBrakeSetting=SaveManager.GetHandBrakeSetting();
         vehicleControlOption = index;
         //Destroy the GameObject first
-        foreach(Transform tmp in instance.transform){
-            Destroy(tmp.gameObject);
+        foreach(Transform child in instance.transform){
+            Destroy(child.gameObject);
         }
 
         if (Application.loadedLevelName != "MainMenu" && Application.loadedLevelName != "GarnorexLogo") {
             //Instantiate the new control scheme
-            Transform tmpControl;
+            Transform control;
             // 0 selects arrows, 1 selects steering, and any other value selects tilt.
             if (index == 0)
-                tmpControl = Instantiate(instance.ArrowCarControl, new Vector2(0, 0), Quaternion.identity) as Transform;
+                control = Instantiate(instance.ArrowCarControl, new Vector2(0, 0), Quaternion.identity) as Transform;
             else if (index == 1)
-                tmpControl = Instantiate(instance.SteeringCarControl, new Vector2(0, 0), Quaternion.identity) as Transform;
+                control = Instantiate(instance.SteeringCarControl, new Vector2(0, 0), Quaternion.identity) as Transform;
             else
-                tmpControl = Instantiate(instance.TiltCarControl, new Vector2(0, 0), Quaternion.identity) as Transform;
+                control = Instantiate(instance.TiltCarControl, new Vector2(0, 0), Quaternion.identity) as Transform;
 
             // Passing false keeps the prefab's local layout instead of its world position.
-            tmpControl.SetParent(instance.transform, false);
+            control.SetParent(instance.transform, false);
             // Each new scheme is given the hand brake setting just read from the save.
-            tmpControl.Find("HandBrake").GetComponent<UnitySampleAssets.CrossPlatformInput.ButtonHandlerHandBrake>().BrakeSettings = Instance.handBrakeSetting;
+            control.Find("HandBrake").GetComponent<UnitySampleAssets.CrossPlatformInput.ButtonHandlerHandBrake>().BrakeSettings = Instance.handBrakeSetting;
         }
     }
 

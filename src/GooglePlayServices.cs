@@ -86,43 +86,43 @@ public class GooglePlayServices : MonoBehaviour {
         // tell that an unlock failed.
         try
         {
-            string stringAchievementID = string.Empty;
+            string achievementID = string.Empty;
             switch (index)
             {
                 case 1:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_01";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_01";
                     break;
                 case 2:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_02";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_02";
                     break;
                 case 3:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_03";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_03";
                     break;
                 case 4:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_04";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_04";
                     break;
                 case 5:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_05";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_05";
                     break;
                 case 6:
                     break;
                 case 7:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_06";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_06";
                     break;
                 case 8:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_07";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_07";
                     break;
                 case 9:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_08";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_08";
                     break;
                 case 10:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_09";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_09";
                     break;
                 case 11:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_10";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_10";
                     break;
                 case 12:
-                    stringAchievementID = "YOUR_ACHIEVEMENT_ID_11";
+                    achievementID = "YOUR_ACHIEVEMENT_ID_11";
                     break;
                 default:
                     break;
@@ -131,7 +131,7 @@ public class GooglePlayServices : MonoBehaviour {
             // Index 6 and any index outside 1-12 leave the ID empty, and it is still reported, so
             // the map above must stay in step with the documented list. From index 7 on, the ID
             // suffix is one less than the index, because 6 has no entry.
-            Social.ReportProgress(stringAchievementID, 100.0f, (bool success) =>
+            Social.ReportProgress(achievementID, 100.0f, (bool success) =>
             {
 
             });

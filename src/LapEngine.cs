@@ -216,21 +216,21 @@ public class LapEngine : MonoBehaviour
 
         // Lap time is logged in milliseconds. For example, 83.25 s is logged as 83250.
         GarnorexGoogleAnalytics.Instance.LogTiming("Lap Completion", (long)(lapTotalTime * 1000), "Played Level: " + Application.loadedLevelName, "Vehicle " + GameManager.GetCarIndex());
-        string sTemp = string.Empty;
+        string customizationTag = string.Empty;
         int[] customizationItems = driftCalculation.transform.GetComponent<VehicleFeature>().CustomizationItemIndexes;
 
         for (int i = 0; i < customizationItems.Length; i++) {
 
             // Builds a tag such as "-3-0-2-" from the customization indexes. Each index is also
             // logged as its own event.
-            sTemp = sTemp + '-' + customizationItems[i];
+            customizationTag = customizationTag + '-' + customizationItems[i];
             GarnorexGoogleAnalytics.Instance.LogEvent("Lap Completion(Cust)", "Cust-" + i.ToString() + "--" + customizationItems[i], 
                 "Vehicle " + GameManager.GetCarIndex(), 1
             );
         }
-        sTemp += '-';
+        customizationTag += '-';
         GarnorexGoogleAnalytics.Instance.LogEvent("Lap Completion", "Played Vehicle: " + GameManager.GetCarIndex(), 
-            "Customization" + sTemp, 1
+            "Customization" + customizationTag, 1
         );
         GarnorexGoogleAnalytics.Instance.LogEvent("Lap Completion", "Played Level: " + Application.loadedLevelName, "Vehicle " + GameManager.GetCarIndex(), (int)coinCount);
 
@@ -430,20 +430,20 @@ public class LapEngine : MonoBehaviour
     {
         // GetComponentsInChildren includes the checkpoint's own transform, so the checkpoint
         // itself is also switched on or off, not just its arrows.
-        foreach (Transform go in checkPointArrayList[checkPointId].GetComponentsInChildren<Transform>(true)) 
+        foreach (Transform child in checkPointArrayList[checkPointId].GetComponentsInChildren<Transform>(true)) 
         {
 
-            go.gameObject.SetActive(true);
+            child.gameObject.SetActive(true);
 
         }
     }
 
     public void DeActivateArrows(int checkPointId)
     {
-        foreach (Transform go in checkPointArrayList[checkPointId].GetComponentsInChildren<Transform>(true))
+        foreach (Transform child in checkPointArrayList[checkPointId].GetComponentsInChildren<Transform>(true))
         {
 
-            go.gameObject.SetActive(false);
+            child.gameObject.SetActive(false);
 
         }
     }

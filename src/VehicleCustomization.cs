@@ -340,21 +340,21 @@ public class VehicleCustomization : MonoBehaviour
 
         for (int i = 0; i < buttonCount; i++)
         {
-            Transform tempButtonTransform = Instantiate(buttonPrefab, new Vector2(0, 0), Quaternion.identity) as Transform;
-            tempButtonTransform.SetParent(customizationElementContainer.transform, false);
+            Transform buttonTransform = Instantiate(buttonPrefab, new Vector2(0, 0), Quaternion.identity) as Transform;
+            buttonTransform.SetParent(customizationElementContainer.transform, false);
 
-            Button tempButton = tempButtonTransform.GetComponent<Button>();
-            tempButton.GetComponent<CustomizationIndex>().index = i;
-            tempButton.onClick.RemoveAllListeners();
+            Button button = buttonTransform.GetComponent<Button>();
+            button.GetComponent<CustomizationIndex>().index = i;
+            button.onClick.RemoveAllListeners();
             // state is captured per list build, so a click previews into the slot the list was
             // built for even after the tab changes.
-            tempButton.onClick.AddListener(() =>
+            button.onClick.AddListener(() =>
             {
-                PreviewCustomizationItem((int)state, tempButton.GetComponent<CustomizationIndex>().index);
-                SetCustomizationPrice(tempButton.GetComponent<CustomizationIndex>().index, customizationState);
+                PreviewCustomizationItem((int)state, button.GetComponent<CustomizationIndex>().index);
+                SetCustomizationPrice(button.GetComponent<CustomizationIndex>().index, customizationState);
                 AudioManager.Instance.playClickEffect();
             });
-            ButtonSettings(ref tempButton, i, customizationState);
+            ButtonSettings(ref button, i, customizationState);
         }
 
 
@@ -492,10 +492,10 @@ public class VehicleCustomization : MonoBehaviour
     private IEnumerator WaitForRectangle()
     {
         rectIsMoving = true;
-        float timeTemp = 0;
-        while (timeTemp < 1)
+        float elapsedTime = 0;
+        while (elapsedTime < 1)
         {
-            timeTemp += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             yield return null;
         }
         rectIsMoving = false;

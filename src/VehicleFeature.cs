@@ -166,10 +166,10 @@ public class VehicleFeature : MonoBehaviour {
                         // The option's child is cloned only to copy its mesh and then destroyed;
                         // the copied mesh is instantiated so the wheel gets its own mesh, and the
                         // wheel's old mesh is destroyed.
-                        Transform tempVehicleWheelOption = Instantiate(vehicleWheelOptionList[tempIndex].transform.GetChild(i).transform);
+                        Transform wheelOptionCopy = Instantiate(vehicleWheelOptionList[tempIndex].transform.GetChild(i).transform);
                         Destroy(vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh);
-                        vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh = Instantiate(tempVehicleWheelOption.GetComponent<MeshFilter>().sharedMesh);
-                        Destroy(tempVehicleWheelOption.gameObject);
+                        vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh = Instantiate(wheelOptionCopy.GetComponent<MeshFilter>().sharedMesh);
+                        Destroy(wheelOptionCopy.gameObject);
                     }
 
                     break;

@@ -79,20 +79,20 @@ public class VehicleListManager : MonoBehaviour {
     /// </summary>
     IEnumerator ShowVehicleQuality(float time)
     {
-        float timeTemp = 0;
-        while(timeTemp < time)
+        float elapsedTime = 0;
+        while(elapsedTime < time)
         {
-            topSpeedImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.speedValue / 100f, timeTemp / time);
-            accelerationImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.accelerationValue / 100f, timeTemp / time);
-            driftImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.driftValue / 100f, timeTemp / time);
+            topSpeedImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.speedValue / 100f, elapsedTime / time);
+            accelerationImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.accelerationValue / 100f, elapsedTime / time);
+            driftImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.driftValue / 100f, elapsedTime / time);
 
             // Whole percentages while animating, so an intermediate 57.3 shows as "57"; the exact
             // integer is written after the loop.
-            topSpeedPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.speedValue, timeTemp / time));
-            accelerationPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.accelerationValue, timeTemp / time));
-            driftPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.driftValue, timeTemp / time));
+            topSpeedPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.speedValue, elapsedTime / time));
+            accelerationPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.accelerationValue, elapsedTime / time));
+            driftPercentageText.text = string.Format("% {0:0}", Mathf.Lerp(0, vehicleCustom.driftValue, elapsedTime / time));
 
-            timeTemp += Time.deltaTime;
+            elapsedTime += Time.deltaTime;
             yield return null;
         }
 

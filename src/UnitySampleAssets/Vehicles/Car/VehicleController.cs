@@ -103,7 +103,7 @@ namespace UnitySampleAssets.Vehicles.Car
             float h = CrossPlatformInputManager.GetAxis("Horizontal");
             // Any vertical axis value below zero counts as braking for the rear lights.
             float v = Mathf.Clamp(CrossPlatformInputManager.GetAxis("Vertical"), -1f, 1f);
-            bool driftButon = CrossPlatformInputManager.GetButton("Jump");
+            bool driftButton = CrossPlatformInputManager.GetButton("Jump");
 
             CarMain.userForwardValue = v;
             CarMain.userSteerValue = h;
@@ -112,7 +112,7 @@ namespace UnitySampleAssets.Vehicles.Car
             setButtonTransparency(v, h);
 
             //Drift calculation part------------
-            if (driftButon)
+            if (driftButton)
             {
                 // While the drift is still running the handbrake is applied lightly (0.1); once it
                 // is finished the handbrake is fully on (1).
