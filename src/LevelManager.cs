@@ -127,8 +127,8 @@ public class LevelManager : MonoBehaviour {
 
         // The argument is true while the level is still locked. That shows the lock and hides the
         // mode toggles, and the button reads "BUY".
-        ShowItemLock(isLevelUnlocked());
-        SetRightSideButtonText(isLevelUnlocked());
+        ShowItemLock(isLevelLocked());
+        SetRightSideButtonText(isLevelLocked());
 
     }
 
@@ -141,7 +141,7 @@ public class LevelManager : MonoBehaviour {
             UnlockLevel();
             GarnorexGoogleAnalytics.Instance.LogEvent("In-Game Store", "Level Purchase", level.transform.name, level.levelPrice);
 
-            SetRightSideButtonText(isLevelUnlocked());
+            SetRightSideButtonText(isLevelLocked());
         }
 
     }
@@ -174,10 +174,9 @@ public class LevelManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns true while the saved unlock value is not 1, so true here means the level is still
-    /// locked.
+    /// True while the saved unlock value is not 1.
     /// </summary>
-    private bool isLevelUnlocked()
+    private bool isLevelLocked()
     {
         if (SaveManager.GetUnlockValue(level.transform.name) == 1)
         {
@@ -194,7 +193,7 @@ public class LevelManager : MonoBehaviour {
 
         AudioManager.Instance.playClickEffect();
 
-        if (!isLevelUnlocked())
+        if (!isLevelLocked())
         {
 
             StartTheGame();
