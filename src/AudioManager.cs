@@ -113,10 +113,10 @@ public class AudioManager : MonoBehaviour {
             SaveManager.SaveAudioEffectSetting(0);
         } else if (SaveManager.GetAudioEffectSetting() == 2) {
             audioEffectEnabled = false;
-            SaveManager.SaveAudioEffectSetting(0); ;
+            SaveManager.SaveAudioEffectSetting(0);
         } else {
             audioEffectEnabled = true;
-            SaveManager.SaveAudioEffectSetting(1); ;
+            SaveManager.SaveAudioEffectSetting(1);
         }
     }
 
@@ -137,10 +137,10 @@ public class AudioManager : MonoBehaviour {
             SaveManager.SaveAudioMusicSetting(0);
         } else if (SaveManager.GetMusicSetting() == 2) {
             gameMusic.Stop();
-            SaveManager.SaveAudioMusicSetting(0); ;
+            SaveManager.SaveAudioMusicSetting(0);
         } else {
             gameMusic.Play();
-            SaveManager.SaveAudioMusicSetting(1); ;
+            SaveManager.SaveAudioMusicSetting(1);
         }
     }
 

@@ -37,7 +37,6 @@ public class FacebookManager : MonoBehaviour {
     }
 
     protected void Callback(FBResult result) {
-        Texture2D tmp = null;
         // Error is checked first, then text, then texture, and only the first one present is
         // logged.
         if (!string.IsNullOrEmpty(result.Error)) {
@@ -45,8 +44,7 @@ public class FacebookManager : MonoBehaviour {
         } else if (!string.IsNullOrEmpty(result.Text)) {
             Debug.Log("Success Response:\n" + result.Text);
         } else if (result.Texture != null) {
-            tmp = result.Texture;
-            Debug.Log(tmp);
+            Debug.Log(result.Texture);
             Debug.Log("Success Response: texture\n");
         } else {
             Debug.Log("Empty Response\n");

@@ -224,7 +224,7 @@ public class LapEngine : MonoBehaviour
             // Builds a tag such as "-3-0-2-" from the customization indexes. Each index is also
             // logged as its own event.
             customizationTag = customizationTag + '-' + customizationItems[i];
-            GarnorexGoogleAnalytics.Instance.LogEvent("Lap Completion(Cust)", "Cust-" + i.ToString() + "--" + customizationItems[i], 
+            GarnorexGoogleAnalytics.Instance.LogEvent("Lap Completion(Cust)", "Cust-" + i + "--" + customizationItems[i], 
                 "Vehicle " + GameManager.GetCarIndex(), 1
             );
         }
@@ -340,7 +340,7 @@ public class LapEngine : MonoBehaviour
             // name.
             SaveManager.LevelHighestScore = score;
 
-            GooglePlayServices.Instance.PushScoreToLeaderBoard(Application.loadedLevelName.ToString(), score);
+            GooglePlayServices.Instance.PushScoreToLeaderBoard(Application.loadedLevelName, score);
 
             inGameMenuManager.HighestScoreText.text = string.Format("{0:#,0}", score);
             inGameMenuManager.NewTextPanel.SetActive(true);
@@ -349,7 +349,7 @@ public class LapEngine : MonoBehaviour
         }
         else
         {
-            GooglePlayServices.Instance.PushScoreToLeaderBoard(Application.loadedLevelName.ToString(), oldHighestScore);
+            GooglePlayServices.Instance.PushScoreToLeaderBoard(Application.loadedLevelName, oldHighestScore);
         }
     }
 

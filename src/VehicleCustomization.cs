@@ -382,7 +382,7 @@ public class VehicleCustomization : MonoBehaviour
                 {
                     // "{0:0,0}" pads to two digits and groups thousands, e.g. 1500 shows as
                     // "1,500" and 5 as "05".
-                    button.transform.FindChild("CoinTextImageHolder/CostText").GetComponent<Text>().text = string.Format("{0:0,0}", vehicleFeature.VehicleColorList[index].price); ;
+                    button.transform.FindChild("CoinTextImageHolder/CostText").GetComponent<Text>().text = string.Format("{0:0,0}", vehicleFeature.VehicleColorList[index].price);
                 }
                 else
                 {

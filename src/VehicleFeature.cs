@@ -107,14 +107,12 @@ public class VehicleFeature : MonoBehaviour {
 
     public void LoadPreviousCustomizationItem(int custItemId, int index)
     {
-        int tempIndex = index;
-
         // If index is a negative number, then load the selected index at Start()
-        if (tempIndex < 0)
+        if (index < 0)
         {
             customizationItemIndexes[custItemId] = SaveManager.GetCustomizationItem(transform.name, custItemId);
 
-            tempIndex = customizationItemIndexes[custItemId];
+            index = customizationItemIndexes[custItemId];
         }
         
 
@@ -124,7 +122,7 @@ public class VehicleFeature : MonoBehaviour {
                 {
                     foreach (Material mat in vehicleBodyMaterialList)
                     {
-                        mat.color = vehicleColorList[tempIndex].color;
+                        mat.color = vehicleColorList[index].color;
                     }
 
                     break;
@@ -133,13 +131,13 @@ public class VehicleFeature : MonoBehaviour {
             case 1: // Vehicle Hood Decal
                 {
                     // Index 0 means no decal, so the decal is cleared for that slot.
-                    if (tempIndex == 0)
+                    if (index == 0)
                     {
                         decalManager.RecreateDecal(null, null, 0);
                     }
                     else
                     {
-                        decalManager.RecreateDecal(vehicleHoodDecalList[tempIndex].vehicleDecalSprite, null, 0);
+                        decalManager.RecreateDecal(vehicleHoodDecalList[index].vehicleDecalSprite, null, 0);
                     }
 
                     break;
@@ -147,13 +145,13 @@ public class VehicleFeature : MonoBehaviour {
 
             case 2: // Vehicle Door Decal
                 {
-                    if (tempIndex == 0)
+                    if (index == 0)
                     {
                         decalManager.RecreateDecal(null, null, 1);
                     }
                     else
                     {
-                        decalManager.RecreateDecal(vehicleDoorDecalList[tempIndex].vehicleDecalSprite, vehicleDoorDecalList[tempIndex].vehicleDecalSpriteReverse, 1);
+                        decalManager.RecreateDecal(vehicleDoorDecalList[index].vehicleDecalSprite, vehicleDoorDecalList[index].vehicleDecalSpriteReverse, 1);
                     }
 
                     break;
@@ -161,12 +159,12 @@ public class VehicleFeature : MonoBehaviour {
 
             case 3: // Vehicle Wheel
                 {
-                    for (int i = 0; i < vehicleWheelOptionList[tempIndex].transform.childCount; i++)
+                    for (int i = 0; i < vehicleWheelOptionList[index].transform.childCount; i++)
                     {
                         // The option's child is cloned only to copy its mesh and then destroyed;
                         // the copied mesh is instantiated so the wheel gets its own mesh, and the
                         // wheel's old mesh is destroyed.
-                        Transform wheelOptionCopy = Instantiate(vehicleWheelOptionList[tempIndex].transform.GetChild(i).transform);
+                        Transform wheelOptionCopy = Instantiate(vehicleWheelOptionList[index].transform.GetChild(i).transform);
                         Destroy(vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh);
                         vehicleCurWheelList[i].GetComponent<MeshFilter>().mesh = Instantiate(wheelOptionCopy.GetComponent<MeshFilter>().sharedMesh);
                         Destroy(wheelOptionCopy.gameObject);
@@ -183,7 +181,7 @@ public class VehicleFeature : MonoBehaviour {
                         {
                             if (mat.name == "VehicleRim (Instance)")
                             {
-                                mat.color = rimColorList[tempIndex].color;
+                                mat.color = rimColorList[index].color;
                                 // Only the first matching material on each wheel is recoloured.
                                 break;
                             }
@@ -202,7 +200,7 @@ public class VehicleFeature : MonoBehaviour {
                         {
                             if (mat.name == "Caliper (Instance)")
                             {
-                                mat.color = caliperColorList[tempIndex].color;
+                                mat.color = caliperColorList[index].color;
                                 break;
                             }
                         }

@@ -82,9 +82,9 @@ public class VehicleListManager : MonoBehaviour {
         float elapsedTime = 0;
         while(elapsedTime < time)
         {
-            topSpeedImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.speedValue / 100f, elapsedTime / time);
-            accelerationImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.accelerationValue / 100f, elapsedTime / time);
-            driftImage.fillAmount = Mathf.Lerp(0, (float)vehicleCustom.driftValue / 100f, elapsedTime / time);
+            topSpeedImage.fillAmount = Mathf.Lerp(0, vehicleCustom.speedValue / 100f, elapsedTime / time);
+            accelerationImage.fillAmount = Mathf.Lerp(0, vehicleCustom.accelerationValue / 100f, elapsedTime / time);
+            driftImage.fillAmount = Mathf.Lerp(0, vehicleCustom.driftValue / 100f, elapsedTime / time);
 
             // Whole percentages while animating, so an intermediate 57.3 shows as "57"; the exact
             // integer is written after the loop.
@@ -96,9 +96,9 @@ public class VehicleListManager : MonoBehaviour {
             yield return null;
         }
 
-        topSpeedImage.fillAmount = (float)vehicleCustom.speedValue / 100f;
-        accelerationImage.fillAmount = (float)vehicleCustom.accelerationValue / 100f;
-        driftImage.fillAmount = (float)vehicleCustom.driftValue / 100f;
+        topSpeedImage.fillAmount = vehicleCustom.speedValue / 100f;
+        accelerationImage.fillAmount = vehicleCustom.accelerationValue / 100f;
+        driftImage.fillAmount = vehicleCustom.driftValue / 100f;
 
         topSpeedPercentageText.text = "% " + vehicleCustom.speedValue.ToString();
         accelerationPercentageText.text = "% " + vehicleCustom.accelerationValue.ToString();

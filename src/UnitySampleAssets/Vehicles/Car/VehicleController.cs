@@ -52,8 +52,7 @@ namespace UnitySampleAssets.Vehicles.Car
             vehicleBody = transform.FindChild("Body");
             for(int i=0; i<vehicleBody.childCount; i++)
             {
-                Material[] tempMats = vehicleBody.GetChild(i).GetComponent<Renderer>().materials;
-                foreach(Material mat in tempMats)	
+                foreach(Material mat in vehicleBody.GetChild(i).GetComponent<Renderer>().materials)	
                 {
                     if(mat.name == "BrakeLights (Instance)")
                     {
