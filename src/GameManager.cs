@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour {
             instance = this;
         }
         // The first instance starts in the main menu state.
-        state = 0;
+        state = GameState.StartMenu;
         DontDestroyOnLoad(gameObject);
 
 
@@ -96,10 +96,10 @@ public class GameManager : MonoBehaviour {
                 // Menu scenes handle states 0-3, 6 and 7, and race scenes handle 4, 5 and 8. Any
                 // other state does nothing.
                 switch (state) {
-                    case 0:
+                    case GameState.StartMenu:
                         PopUpManager.Instance.ActivateQuitPopUp();
                         break;
-                    case 1:
+                    case GameState.Customization:
                         GameObject mainMenuCanvasGroup = GameObject.Find("MenuCanvas/MainMenuCanvasGroup");
                         mainMenuCanvasGroup.GetComponent<MenuManager>().GoToVehicleMenu();
                         // Leaving customization this way drops the unsaved changes.
@@ -108,23 +108,23 @@ public class GameManager : MonoBehaviour {
                     case 2:
                         GameObject.Find("MenuCanvas/MainMenuCanvasGroup").GetComponent<MenuManager>().GoToVehicleMenu();
                         break;
-                    case 3:
+                    case GameState.TopMenu:
                         GameObject.Find("MenuCanvas/TopMenuCanvasGroup").GetComponent<TopMenuManager>().UnloadTopMenu();
                         break;
-                    case 6:
+                    case GameState.PopUp:
                         PopUpManager.Instance.CancelPopUp();
                         break;
-                    case 7:
+                    case GameState.LevelMenu:
                         GameObject.Find("MenuCanvas/TopMenuCanvasGroup").GetComponent<TopMenuManager>().UnloadTopMenu();
                         break;
                     default:break;
 
                 }
-            } else if (state == 4) {
+            } else if (state == GameState.Countdown) {
                 GameObject.Find("MenuCanvas/InGameCanvasGroup").GetComponent<InGameMenuManager>().GoToPauseMenu();
-            } else if (state == 5) {
+            } else if (state == GameState.Pause) {
                 GameObject.Find("MenuCanvas/InGameCanvasGroup").GetComponent<InGameMenuManager>().GoBackToTheGame();
-            } else if (state == 8) {
+            } else if (state == GameState.Finish) {
                 GameObject.Find("MenuCanvas/InGameCanvasGroup").GetComponent<InGameMenuManager>().LoadMainMenu();
             }
         }

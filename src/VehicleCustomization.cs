@@ -611,11 +611,11 @@ public class VehicleCustomization : MonoBehaviour
     }
 
     /// <summary>
-    /// Pop-up confirmation handler; it reacts only when the pop-up reports menu type 2.
+    /// Pop-up confirmation handler; it reacts only to MenuType.Customization.
     /// </summary>
     public void BuyCustomizationItem(int menuType)
     {
-        if (menuType != 2)
+        if (menuType != (int)MenuType.Customization)
         {
             return;
         }

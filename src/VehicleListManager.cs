@@ -189,12 +189,12 @@ public class VehicleListManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called for every popup confirmation; only menuType 0 means buy. The price is charged before
-    /// the car is unlocked.
+    /// Called for every popup confirmation; only MenuType.Vehicle means buy. The price is charged
+    /// before the car is unlocked.
     /// </summary>
     public void BuyCar(int menuType)
     {
-        if (menuType == 0) //Buy
+        if (menuType == (int)MenuType.Vehicle) //Buy
         {
             PopUpManager.Instance.Checkout(vehicleCustom.vehiclePrice);
             UnlockVehicle();
