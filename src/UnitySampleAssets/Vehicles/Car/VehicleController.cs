@@ -108,7 +108,7 @@ namespace UnitySampleAssets.Vehicles.Car
             CarMain.userSteerValue = h;
 
 
-            setButtonTransparency(v, h);
+            setBrakeLights(v, h);
 
             //Drift calculation part------------
             if (driftButton)
@@ -144,7 +144,7 @@ namespace UnitySampleAssets.Vehicles.Car
         /// The lights switch only when the brake state changes, so materials are not rewritten
         /// every step.
         /// </summary>
-        void setButtonTransparency(float v, float h)
+        void setBrakeLights(float v, float h)
         {
             if (v >= 0f && breakTurnedOn)
             {
